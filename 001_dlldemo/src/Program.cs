@@ -13,6 +13,8 @@ namespace dll_demo
         //def the delegate function
         [UnmanagedFunctionPointer(System.Runtime.InteropServices.CallingConvention.Cdecl)]
         public delegate int ts_scan_get_data_fun(ref byte pParam, String pBuf, int uiBufLen);
+        [UnmanagedFunctionPointer(System.Runtime.InteropServices.CallingConvention.Cdecl)]
+        public delegate void ts_scan_state_fun(ref byte pParam, byte ucState);
         /// <summary>
         /// Counts every decode callback since start-up, so each printed result gets a running
         /// number.
@@ -24,6 +26,10 @@ namespace dll_demo
         /// dangling.
         /// </summary>
         static ts_scan_get_data_fun fScanGetDataFun;
+        /// <summary>
+        /// Kept alive for the same reason as fScanGetDataFun.
+        /// </summary>
+        static ts_scan_state_fun fScanStateFun;
 
         //static function list
 
@@ -66,6 +72,9 @@ namespace dll_demo
         /// </summary>
         [DllImport("..\\..\\..\\..\\..\\..\\dll\\C++_uart_dll.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "ts_scan_get_data_fun_register")]
         private static extern int ts_scan_get_data_fun_register(ref byte pParam, ts_scan_get_data_fun fGetDataFun);
+
+        [DllImport("..\\..\\..\\..\\..\\..\\dll\\C++_uart_dll.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "ts_scan_state_fun_register")]
+        private static extern int ts_scan_state_fun_register(ref byte pParam, ts_scan_state_fun fStateFun);
 
         [DllImport("..\\..\\..\\..\\..\\..\\dll\\C++_uart_dll.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "ts_scan_decode_start")]
         private static extern int ts_scan_decode_start();
@@ -266,7 +275,7 @@ namespace dll_demo
         /// Prints device information when the state value is 1 and prints nothing more for any
         /// other value.
         /// </summary>
-        static void my_scan_state(byte ucState)
+        static void my_scan_state(ref byte pParam, byte ucState)
         {
             Console.WriteLine("scan state:{0}", ucState);
 
@@ -414,6 +423,9 @@ namespace dll_demo
             fScanGetDataFun = new ts_scan_get_data_fun(my_scan_decode_data);
             // The callback is registered before ts_scan_init, and this order is kept as shown.
             ts_scan_get_data_fun_register(ref pparm[0], fScanGetDataFun);
+            byte[] pstate = new byte[16];
+            fScanStateFun = new ts_scan_state_fun(my_scan_state);
+            ts_scan_state_fun_register(ref pstate[0], fScanStateFun);
             ts_scan_init();
            // PtrToStringAnsi reads up to the first zero byte of the native buffer.
            string version = Marshal.PtrToStringAnsi(ts_scan_get_version());
@@ -518,7 +530,7 @@ namespace dll_demo
                     case "3":
                         {
                             i = ts_scan_get_uart_state();
-                            if (0 > i)
+                            if (0 < i)
                             {
                                 Console.WriteLine("uart is open");
                             }
@@ -1048,7 +1060,7 @@ namespace dll_demo
                                 }
                                 else
                                 {
-                                    Console.WriteLine("set key type{0}: succ", ucmode);
+                                    Console.WriteLine("set key a{0}: succ", ucmode);
                                 }
 
                             }
@@ -1071,7 +1083,7 @@ namespace dll_demo
                                 }
                                 else
                                 {
-                                    Console.WriteLine("set key type{0}: succ", ucmode);
+                                    Console.WriteLine("set key b{0}: succ", ucmode);
                                 }
 
                             }
@@ -1094,9 +1106,10 @@ namespace dll_demo
                                 }
                                 else
                                 {
-                                    // For choices outside 1 to 3, no write is made and i still
-                                    // holds its previous value for the check below.
+                                    // For choices outside 1 to 3, no write is made and nothing
+                                    // more is reported.
                                     Console.WriteLine("请输入写入块数据组 1~3");
+                                    break;
                                 }
 
                                 if (-1 == i)

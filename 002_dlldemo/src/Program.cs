@@ -592,10 +592,10 @@ namespace dll_demo
                         iret2 = ts_scan_set_Prefix(getarr1, 2, 0);
                         if (iret2 < 0)
                         {
-                            Console.WriteLine("ts_scan_set_Suffix fall");
+                            Console.WriteLine("ts_scan_set_Prefix fall");
                             break;
                         }
-                        Console.WriteLine("ts_scan_set_Suffix ok");
+                        Console.WriteLine("ts_scan_set_Prefix ok");
                         break;
 
                     case "n":
@@ -792,7 +792,7 @@ namespace dll_demo
                                 Console.WriteLine("ts_scan_set_nfc_key_a{0}: FAIL!!!", tempbyte);
                                 break;
                             }
-                            Console.WriteLine("set key type{0}: succ", tempbyte);
+                            Console.WriteLine("set key a{0}: succ", tempbyte);
 
                         }
 
@@ -814,14 +814,14 @@ namespace dll_demo
                                 Console.WriteLine("ts_scan_set_nfc_key_b{0}: FAIL!!!", tempbyte);
                                 break;
                             }
-                            Console.WriteLine("set key type{0}: succ", tempbyte);
+                            Console.WriteLine("set key b{0}: succ", tempbyte);
 
                         }
                     else if (tempbyte == 8)
                         {
                             // Each choice selects the key type byte, the key bytes and their
                             // length that are passed to ts_scan_nfc_change_mf1_key.
-                            Console.WriteLine("请输入更改密钥方式 1:修改密钥A为Key1, 2:修改密钥A为Key2, 3:同时修改密钥A为Key1,B为Key2");
+                            Console.WriteLine("请输入更改密钥方式 0:修改密钥A为Key1, 1:修改密钥A为Key2, 2:同时修改密钥A为Key1,B为Key2");
 
                             tempbyte = byte.Parse(Console.ReadLine());
                             if (tempbyte == 0)
@@ -888,10 +888,11 @@ namespace dll_demo
                             iret2 = ts_scan_nfc_block_data_write(blockgroup3, 16);
                         }
                         else
+                        {
                             Console.WriteLine("请输入写入块数据组 1~3");
+                            break;
+                        }
 
-                        // iret2 still holds its last value from earlier commands when no write was
-                        // made.
                         if (-1 == iret2)
                         {
                             Console.WriteLine("ts_scan_nfc_block_data_write FAIL!!!");
