@@ -46,7 +46,7 @@ static uint8_t *data_param, *state_param;
 static uint8_t custom_data[2048], prefix[10], suffix[10];
 static int custom_len, prefix_len, suffix_len, light_mode, one_scan_time;
 static int nfc_work_mode, nfc_id_format, nfc_data_format, nfc_block_num, nfc_key_type;
-static uint8_t nfc_key_a[6], nfc_key_b[6], nfc_blocks[64][16];
+static uint8_t nfc_keys[12], nfc_blocks[64][16]; /* the reader's key A then key B, as card_key */
 
 static int reachable(void)
 {
@@ -394,27 +394,23 @@ int ts_scan_set_nfc_data_format(uint8_t ucFormat, int isTemp) { return keep(&nfc
 int ts_scan_set_nfc_block_num(uint8_t ucBlock, int isTemp) { return keep(&nfc_block_num, ucBlock, 0, 63); }
 int ts_scan_set_nfc_key_type(uint8_t ucKeyType, int isTemp) { return keep(&nfc_key_type, ucKeyType, 0, 1); }
 
-int ts_scan_set_nfc_key_a(const uint8_t *pBuf, int usLen, int isTemp)
+/* sets the reader's key A (type 0) or key B (type 1), 6 bytes */
+static int set_key(int type, const uint8_t *pBuf, int usLen)
 {
     if (!reachable() || usLen != 6)
         return -1;
-    memcpy(nfc_key_a, pBuf, 6);
+    memcpy(nfc_keys + 6 * type, pBuf, 6);
     return 0;
 }
 
-int ts_scan_set_nfc_key_b(const uint8_t *pBuf, int usLen, int isTemp)
-{
-    if (!reachable() || usLen != 6)
-        return -1;
-    memcpy(nfc_key_b, pBuf, 6);
-    return 0;
-}
+int ts_scan_set_nfc_key_a(const uint8_t *pBuf, int usLen, int isTemp) { return set_key(0, pBuf, usLen); }
+int ts_scan_set_nfc_key_b(const uint8_t *pBuf, int usLen, int isTemp) { return set_key(1, pBuf, usLen); }
 
 /* a card is there and the selected key of the reader equals the card's */
 static int card_open(void)
 {
     return reachable() && card_id_len > 0
-        && !memcmp(nfc_key_type ? nfc_key_b : nfc_key_a, card_key + 6 * nfc_key_type, 6);
+        && !memcmp(nfc_keys + 6 * nfc_key_type, card_key + 6 * nfc_key_type, 6);
 }
 
 /*
@@ -455,13 +451,13 @@ int ts_scan_nfc_cmd_read_data(uint8_t ucReadType, uint8_t *pBuf, int usLen)
         return -1;
     if (0 == ucReadType)
         len = card_id_text(text);
-    else if (1 == ucReadType && card_open() && 1 == nfc_data_format)
+    else if (1 != ucReadType || !card_open())
+        return -1;
+    else if (1 == nfc_data_format)
         for (len = i = 0; i < 16; i++)
             len += sprintf(text + len, "%02X", block[i]);
-    else if (1 == ucReadType && card_open())
-        memcpy(text, block, len = 16);
     else
-        return -1;
+        memcpy(text, block, len = 16);
     if (len > usLen)
         len = usLen;
     memcpy(pBuf, text, len);
