@@ -373,6 +373,19 @@ namespace dll_demo
 
         }
 
+        /// <summary>
+        /// Reads one line as a byte value, 0 to 255. For any other text it prints "无效指令" and
+        /// returns false, so the caller leaves its command.
+        /// </summary>
+        static bool read_byte(out byte ucval)
+        {
+            if (Byte.TryParse(Console.ReadLine(), out ucval))
+            {
+                return true;
+            }
+            Console.WriteLine("无效指令");
+            return false;
+        }
 
         static void Main(string[] args)
         {
@@ -486,8 +499,7 @@ namespace dll_demo
 
             while (true) //loops forever
             {
-                // ReadLine returns null when input ends. That falls to the default case, so the
-                // loop keeps printing the invalid-command message.
+                // ReadLine returns null when input ends, which quits as "q" does.
                 var keysa = Console.ReadLine();
                 switch (keysa)
                 {
@@ -499,10 +511,12 @@ namespace dll_demo
                             string val = Console.ReadLine();
                             Console.WriteLine("请输入波特率");
                             string val2 = Console.ReadLine();
-                            // Int32.Parse throws on empty or non-numeric input. Nothing here
-                            // catches it, so bad input ends the program.
-                            uarrnum = Int32.Parse(val);
-                            baud = Int32.Parse(val2);
+                            // Empty or non-numeric input prints "无效指令" and opens nothing.
+                            if (!Int32.TryParse(val, out uarrnum) || !Int32.TryParse(val2, out baud))
+                            {
+                                Console.WriteLine("无效指令");
+                                break;
+                            }
                             i = ts_scan_uart_open(uarrnum, baud);
                             if (0 > i)
                             {
@@ -964,14 +978,20 @@ namespace dll_demo
                     case "x":
                         {
                             Console.WriteLine("请输入NFC工作参数 1:工作模式 2:ID格式 3:扇区or页数据格式 4:块号 5:密钥类型 6:密钥A值 7:密钥B值 8:写块数据 9:修改密钥");
-                            // Byte.Parse accepts only 0 to 255. Other text throws, and nothing
-                            // catches it, which ends the program. ucmode first picks the
-                            // sub-option and is then reused for that sub-option's value.
-                            ucmode = Byte.Parse(Console.ReadLine());
+                            // read_byte accepts only 0 to 255. Other text ends the command. ucmode
+                            // first picks the sub-option and is then reused for that sub-option's
+                            // value.
+                            if (!read_byte(out ucmode))
+                            {
+                                break;
+                            }
                             if(1 == ucmode )
                             {
                                 Console.WriteLine("请输入NFC工作模式\r\n");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 i = ts_scan_set_nfc_work_mode(ucmode,0);
                                 // The NFC setters are checked against -1 exactly, so other
                                 // negative returns print as success.
@@ -987,7 +1007,10 @@ namespace dll_demo
                             }else if( 2 == ucmode )
                             {
                                 Console.WriteLine("ID格式 0原始DEC 1倒置DEC 2字节翻转DEC 3十六进制字符 4字节翻转十六进制字符");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 i = ts_scan_set_nfc_id_format(ucmode,0);
                                 if (-1 == i)
                                 {
@@ -1000,7 +1023,10 @@ namespace dll_demo
                             }else if( 3 == ucmode)
                             {
                                 Console.WriteLine("扇区or页数据格式 0:ASCII 1:HEX");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 i = ts_scan_set_nfc_data_format(ucmode,0);
                                 if (-1 == i)
                                 {
@@ -1015,7 +1041,10 @@ namespace dll_demo
                             else if(4 == ucmode)
                             {
                                 Console.WriteLine("输入块号 \r\n");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 i = ts_scan_set_nfc_block_num(ucmode,0);
                                 if (-1 == i)
                                 {
@@ -1029,7 +1058,10 @@ namespace dll_demo
                             else if(5 == ucmode)
                             {
                                 Console.WriteLine("密钥类型 0:密钥A 1:密钥B");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 i = ts_scan_set_nfc_key_type(ucmode,0);
                                 if (-1 == i)
                                 {
@@ -1043,7 +1075,10 @@ namespace dll_demo
                             else if( 6 == ucmode )
                             {
                                 Console.WriteLine("密钥A值 1:密钥A 11 22 33 44 55 66  2:密钥A FF FF FF FF FF FF");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 if( 1 == ucmode )
                                 {
                                     // Both key choices send exactly 6 bytes.
@@ -1052,6 +1087,11 @@ namespace dll_demo
                                 else if( 2 == ucmode)
                                 {
                                     i = ts_scan_set_nfc_key_a(pBufB, 6, 0);
+                                }
+                                else
+                                {
+                                    Console.WriteLine("无效指令");
+                                    break;
                                 }
 
                                 if (-1 == i)
@@ -1067,7 +1107,10 @@ namespace dll_demo
                             else if( 7 == ucmode )
                             {
                                 Console.WriteLine("密钥B值 1:密钥B 11 22 33 44 55 66 2:密钥B FF FF FF FF FF FF");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 if (1 == ucmode)
                                 {
                                     i = ts_scan_set_nfc_key_b(pBufA, 6, 0);
@@ -1075,6 +1118,11 @@ namespace dll_demo
                                 else if (2 == ucmode)
                                 {
                                     i = ts_scan_set_nfc_key_b(pBufB, 6, 0);
+                                }
+                                else
+                                {
+                                    Console.WriteLine("无效指令");
+                                    break;
                                 }
 
                                 if (-1 == i)
@@ -1090,7 +1138,10 @@ namespace dll_demo
                             else if( 8 == ucmode )
                             {
                                 Console.WriteLine("请输入写入块数据组 1:G1, 2:G2, 3:G3 ");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 if( 1 == ucmode )
                                 {
                                     // Each block pattern is sent as 16 bytes.
@@ -1126,14 +1177,17 @@ namespace dll_demo
                             else if(9 == ucmode )
                             {
                                 Console.WriteLine("请输入更改密钥方式 0:修改密钥A为Key1, 1:修改密钥A为Key2, 2:同时修改密钥A为Key1,B为Key2");
-                                ucmode = Byte.Parse(Console.ReadLine());
+                                if (!read_byte(out ucmode))
+                                {
+                                    break;
+                                }
                                 // Choice 0 sends pBufA, choice 1 sends pBufB (both as key A), and
                                 // choice 2 sends the combined 12-byte pBufKEY with type 2.
                                 if( 0 == ucmode )
                                 {
                                     i = ts_scan_nfc_change_mf1_key(0, pBufA, 6);  //修改密钥A
                                 }
-                                if( 1 == ucmode )
+                                else if( 1 == ucmode )
                                 {
                                     i = ts_scan_nfc_change_mf1_key(0, pBufB, 6);  //修改密钥A
                                 }
@@ -1142,6 +1196,11 @@ namespace dll_demo
                                     // The length is 12, so the library receives key A and key B
                                     // together in one buffer.
                                     i = ts_scan_nfc_change_mf1_key(2, pBufKEY, 12);  //同时修改密钥A为Key1,B为Key2
+                                }
+                                else
+                                {
+                                    Console.WriteLine("无效指令");
+                                    break;
                                 }
                                 if (-1 == i)
                                 {
@@ -1157,7 +1216,10 @@ namespace dll_demo
                     case "y":
                         {
                             Console.WriteLine("请输入读类型");
-                            ucmode = Byte.Parse(Console.ReadLine());
+                            if (!read_byte(out ucmode))
+                            {
+                                break;
+                            }
 
                             // The limit 512 matches the size of pbuf. Any non -1 return is taken
                             // as the number of valid bytes to print.
@@ -1201,6 +1263,7 @@ namespace dll_demo
                             }
                         }
                         break;
+                    case null:
                     case "q":
                         {
                             // Returning from Main ends the program directly from the menu loop.

@@ -288,6 +288,17 @@ namespace dll_demo
         }
 
         /// <summary>
+        /// Reads one line as a byte value, 0 to 255. For any other text it prints "无效指令" and
+        /// returns false, so the caller leaves its command.
+        /// </summary>
+        static bool read_byte(out byte ucval)
+        {
+            if (byte.TryParse(Console.ReadLine(), out ucval)) return true;
+            Console.WriteLine("无效指令");
+            return false;
+        }
+
+        /// <summary>
         /// Order matters here: both callbacks are registered and kept alive before ts_scan_init, so
         /// events raised from init onward reach a handler. The menu loop then runs until "q".
         /// </summary>
@@ -382,7 +393,7 @@ namespace dll_demo
             Console.WriteLine("#####################################");
 
             // Each line read is matched exactly, so keys are case-sensitive and surrounding spaces
-            // give "无效指令".
+            // give "无效指令". The end of input quits as "q" does.
             while (true)
             {
                 string str;
@@ -706,14 +717,13 @@ namespace dll_demo
 
                     case "x":
                         Console.WriteLine("请输入NFC工作参数 1:工作模式 2:ID格式 3:扇区or页数据格式 4:块号 5:密钥类型 6:密钥A值 7:密钥B值 8:修改密钥");
-                        // byte.Parse throws on non-numeric input or values above 255. Nothing
-                        // catches that here, so bad input ends the program. The same applies to
-                        // every parse in cases "x", "y" and "z".
-                        tempbyte = byte.Parse(Console.ReadLine());
+                        // read_byte accepts only 0 to 255. Other text ends the command, here
+                        // and at every prompt in cases "x", "y" and "z".
+                        if (!read_byte(out tempbyte)) break;
                         if (tempbyte == 1)
                         {
                             Console.WriteLine("请输入NFC工作模式\r\n");
-                            tempbyte = byte.Parse(Console.ReadLine());
+                            if (!read_byte(out tempbyte)) break;
                             iret2 = ts_scan_set_nfc_work_mode(tempbyte, 0);
                             // Only -1 is treated as failure in the NFC branches. Any other return
                             // is reported as success.
@@ -727,7 +737,7 @@ namespace dll_demo
                         else if(tempbyte==2)
                         {
                             Console.WriteLine("ID格式 0原始DEC 1倒置DEC 2字节翻转DEC 3十六进制字符 4字节翻转十六进制字符");
-                            tempbyte = byte.Parse(Console.ReadLine());
+                            if (!read_byte(out tempbyte)) break;
                             iret2 = ts_scan_set_nfc_id_format(tempbyte, 0);
                             if (-1 == iret2)
                             {
@@ -739,7 +749,7 @@ namespace dll_demo
                         else if(tempbyte==3)
                         {
                             Console.WriteLine("扇区or页数据格式 0:ASCII 1:HEX");
-                            tempbyte = byte.Parse(Console.ReadLine());
+                            if (!read_byte(out tempbyte)) break;
                             iret2 = ts_scan_set_nfc_data_format(tempbyte, 0);
                             if (-1 == iret2)
                             {
@@ -751,7 +761,7 @@ namespace dll_demo
                         else if (tempbyte == 4)
                         {
                             Console.WriteLine("输入块号 \r\n");
-                            tempbyte = byte.Parse(Console.ReadLine());
+                            if (!read_byte(out tempbyte)) break;
                             iret2 = ts_scan_set_nfc_block_num(tempbyte, 0);
                             if (-1 == iret2)
                             {
@@ -764,7 +774,7 @@ namespace dll_demo
                         else if(tempbyte == 5)
                         {
                             Console.WriteLine("密钥类型 0:密钥A 1:密钥B");
-                            tempbyte = byte.Parse(Console.ReadLine());
+                            if (!read_byte(out tempbyte)) break;
                             iret2 = ts_scan_set_nfc_key_type(tempbyte, 0);
                             if (-1 == iret2)
                             {
@@ -778,7 +788,7 @@ namespace dll_demo
                         {
                             // Choice 1 sends mfkna and choice 2 sends mfkbb, six bytes each.
                             Console.WriteLine("密钥A值 1:密钥A 11 22 33 44 55 66  2:密钥A FF FF FF FF FF FF");
-                            tempbyte = byte.Parse(Console.ReadLine());
+                            if (!read_byte(out tempbyte)) break;
                             if (tempbyte == 1)
                             {
                                 iret2 = ts_scan_set_nfc_key_a(mfkna, 6, 0);
@@ -786,6 +796,11 @@ namespace dll_demo
                             else if (tempbyte == 2)
                             {
                                 iret2 = ts_scan_set_nfc_key_a(mfkbb, 6, 0);
+                            }
+                            else
+                            {
+                                Console.WriteLine("无效指令");
+                                break;
                             }
                             if (-1 == iret2)
                             {
@@ -800,7 +815,7 @@ namespace dll_demo
                         {
                             // Same choices as key A, applied to key B.
                             Console.WriteLine("密钥B值 1:密钥B 11 22 33 44 55 66 2:密钥B FF FF FF FF FF FF");
-                            tempbyte = byte.Parse(Console.ReadLine());
+                            if (!read_byte(out tempbyte)) break;
                             if (tempbyte == 1)
                             {
                                 iret2 = ts_scan_set_nfc_key_b(mfkna, 6, 0);
@@ -808,6 +823,11 @@ namespace dll_demo
                             else if (tempbyte == 2)
                             {
                                 iret2 = ts_scan_set_nfc_key_b(mfkbb, 6, 0);
+                            }
+                            else
+                            {
+                                Console.WriteLine("无效指令");
+                                break;
                             }
                             if (-1 == iret2)
                             {
@@ -823,12 +843,12 @@ namespace dll_demo
                             // length that are passed to ts_scan_nfc_change_mf1_key.
                             Console.WriteLine("请输入更改密钥方式 0:修改密钥A为Key1, 1:修改密钥A为Key2, 2:同时修改密钥A为Key1,B为Key2");
 
-                            tempbyte = byte.Parse(Console.ReadLine());
+                            if (!read_byte(out tempbyte)) break;
                             if (tempbyte == 0)
                             {
                                 iret2 = ts_scan_nfc_change_mf1_key(0, mfkna, 6);
                             }
-                            if (tempbyte == 1)
+                            else if (tempbyte == 1)
                             {
                                 iret2 = ts_scan_nfc_change_mf1_key(0, mfkbb, 6);
                             }
@@ -836,6 +856,11 @@ namespace dll_demo
                             {
                                 // Key type 2 is sent with the 12-byte combined array mfkInAB.
                                 iret2 = ts_scan_nfc_change_mf1_key(2, mfkInAB, 12);
+                            }
+                            else
+                            {
+                                Console.WriteLine("无效指令");
+                                break;
                             }
                             if (-1 == iret2)
                             {
@@ -850,7 +875,7 @@ namespace dll_demo
 
                     case "y":
                         Console.WriteLine("请输入读类型");
-                        tempbyte = byte.Parse(Console.ReadLine());
+                        if (!read_byte(out tempbyte)) break;
                         // The read type is passed through unchecked. Up to 512 bytes can come back
                         // into templongbyte, and the return value is the count.
                         iret2 = ts_scan_nfc_cmd_read_data(tempbyte, templongbyte, 512);
@@ -873,7 +898,7 @@ namespace dll_demo
 
                     case "z":
                         Console.WriteLine("请输入写入块数据组");
-                        tempbyte = byte.Parse(Console.ReadLine());
+                        if (!read_byte(out tempbyte)) break;
                         if(tempbyte== 1 )
                         {
                             // Writes one 16-byte block.
@@ -903,6 +928,7 @@ namespace dll_demo
 
                         break;
 
+                    case null:
                     case "q":
                         return;
 

@@ -136,8 +136,9 @@ namespace ScannerTests
         [Fact]
         public void NfcSettingsAreKeptAndKeysCheckedAgainstTheCard()
         {
-            var output = Run001(Open + "x\n1\n1\nx\n2\n5\nx\n3\n2\nx\n4\n64\nx\n5\n1\nx\n8\n1\nx\n7\n2\nx\n8\n4\nx\n8\n2\n"
+            var output = Run001(Open + "x\n1\nabc\nx\n1\n1\nx\n2\n5\nx\n3\n2\nx\n4\n64\nx\n5\n1\nx\n8\n1\nx\n7\n2\nx\n8\n4\nx\n8\n2\n"
                 + "x\n9\n2\nx\n5\n0\nx\n6\n1\nx\n8\n3\nx\n9\n1\nx\n8\n1\n");
+            Assert.Contains("请输入NFC工作模式\n\n无效指令\n", output);
             Assert.Contains("set work mode:1 succ", output);
             Assert.Contains("ts_scan_set_nfc_id_format5: FAIL!!!", output);
             Assert.Contains("ts_scan_set_nfc_data_format2: FAIL!!!", output);
