@@ -595,8 +595,8 @@ namespace dll_demo
                         {
                             // Produces 'A' and 'B', that is 0x41 and 0x42. Only these 2 of the 10
                             // bytes are passed on.
-                            getarr1[i] = (byte)(('A') + i);
-                            Console.Write("{0:x} ", (byte)getarr1[i]);
+                            getarr1[i] = (byte)('A' + i);
+                            Console.Write("{0:x} ", getarr1[i]);
 
                         }
                         Console.Write("\r\n");
@@ -619,7 +619,7 @@ namespace dll_demo
                             Console.Write("get prefix=");
                             for (int i = 0; i < iret2; i++)
                             {
-                                Console.Write("{0:x} ", (byte)temparr1[i]);
+                                Console.Write("{0:x} ", temparr1[i]);
                             }
                             Console.Write("\r\n");
                         }
@@ -636,8 +636,8 @@ namespace dll_demo
                         {
                             // Produces 'Q' and 'R', that is 0x51 and 0x52. Only 2 bytes are
                             // passed.
-                            getarr2[i] = (byte)(('Q') + i);
-                            Console.Write("{0:x} ", (byte)getarr2[i]);
+                            getarr2[i] = (byte)('Q' + i);
+                            Console.Write("{0:x} ", getarr2[i]);
 
                         }
                         Console.Write("\r\n");
@@ -660,7 +660,7 @@ namespace dll_demo
                             Console.Write("get suffix=");
                             for (int i = 0; i < iret2; i++)
                             {
-                                Console.Write("{0:x} ", (byte)temparr2[i]);
+                                Console.Write("{0:x} ", temparr2[i]);
                             }
                             Console.Write("\r\n");
                         }
