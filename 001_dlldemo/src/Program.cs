@@ -505,19 +505,19 @@ namespace dll_demo
                 {
                     case "1":
                         {
-                            int uarrnum = 0;
+                            int uartnum = 0;
                             int baud = 0;
                             Console.WriteLine("请输入串口号");
                             string val = Console.ReadLine();
                             Console.WriteLine("请输入波特率");
                             string val2 = Console.ReadLine();
                             // Empty or non-numeric input prints "无效指令" and opens nothing.
-                            if (!Int32.TryParse(val, out uarrnum) || !Int32.TryParse(val2, out baud))
+                            if (!Int32.TryParse(val, out uartnum) || !Int32.TryParse(val2, out baud))
                             {
                                 Console.WriteLine("无效指令");
                                 break;
                             }
-                            i = ts_scan_uart_open(uarrnum, baud);
+                            i = ts_scan_uart_open(uartnum, baud);
                             if (0 > i)
                             {
                                 Console.WriteLine("ts_scan_uart_open FAIL!!!");

@@ -212,14 +212,14 @@ namespace dll_demo
             Console.WriteLine("len:{0}", aa);
             // Only the first uiBufLen bytes are valid, so they are copied out before decoding. A
             // uiBufLen above 8000 would index past pBuf and throw inside the callback.
-            byte[] fff = new byte[uiBufLen];
+            byte[] scanbytes = new byte[uiBufLen];
             for (int x = 0; x < uiBufLen; x++)
             {
-                fff[x] = pBuf[x];
+                scanbytes[x] = pBuf[x];
             }
             // Encoding.Default is the system ANSI code page, so the decoded text depends on the
             // machine's locale.
-            string str = System.Text.Encoding.Default.GetString(fff);
+            string str = System.Text.Encoding.Default.GetString(scanbytes);
             // The pre-increment makes the first scan print cnt:1.
             Console.WriteLine("scan data len:{0},cnt:{1}\r\n{2}", uiBufLen, ++s_iScanCnt, str);
         }
@@ -238,13 +238,13 @@ namespace dll_demo
                 int ilen;
                 string strname=null;
                 string strid=null;
-                string strdase = null;
+                string strdate = null;
                 string JTstrname = null;
                 string JTstrid = null;
                 string JTstrdata = null;
-                string bbstr = null;
-                string ccstr = null;
-                string xxstr = null;
+                string strfwver = null;
+                string strhwver = null;
+                string strcplsn = null;
 
                 // A return of zero or less leaves the string null, which prints as empty, while
                 // ilen is still shown so the raw return code stays visible.
@@ -257,8 +257,8 @@ namespace dll_demo
                 Console.WriteLine("---product id:{0}, {1}, {2}", strid, ilen, str.Length);
 
                 ilen = ts_scan_get_product_date(ref str[0], str.Length);
-                if (ilen > 0) strdase = System.Text.Encoding.Default.GetString(str, 0, ilen);
-                Console.WriteLine("---product date:{0}, {1}, {2}", strdase, ilen, str.Length);
+                if (ilen > 0) strdate = System.Text.Encoding.Default.GetString(str, 0, ilen);
+                Console.WriteLine("---product date:{0}, {1}, {2}", strdate, ilen, str.Length);
 
                 ilen = ts_scan_get_custom_name(ref str[0], str.Length);
                 if (ilen > 0) JTstrname = System.Text.Encoding.Default.GetString(str, 0, ilen);
@@ -273,16 +273,16 @@ namespace dll_demo
                 Console.WriteLine("---custom date:{0}, {1}, {2}", JTstrdata, ilen, str.Length);
 
                 ilen = ts_scan_get_firmware_version(ref str[0], str.Length);
-                if (ilen > 0) bbstr = System.Text.Encoding.Default.GetString(str, 0, ilen);
-                Console.WriteLine("---firmware version:{0}, {1}, {2}", bbstr, ilen, str.Length);
+                if (ilen > 0) strfwver = System.Text.Encoding.Default.GetString(str, 0, ilen);
+                Console.WriteLine("---firmware version:{0}, {1}, {2}", strfwver, ilen, str.Length);
 
                 ilen = ts_scan_get_hardware_version(ref str[0], str.Length);
-                if (ilen > 0) ccstr = System.Text.Encoding.Default.GetString(str, 0, ilen);
-                Console.WriteLine("---hardware version:{0}, {1}, {2}", ccstr, ilen, str.Length);
+                if (ilen > 0) strhwver = System.Text.Encoding.Default.GetString(str, 0, ilen);
+                Console.WriteLine("---hardware version:{0}, {1}, {2}", strhwver, ilen, str.Length);
 
                 ilen = ts_scan_get_complex_sn(ref str[0], str.Length);
-                if (ilen > 0) xxstr = System.Text.Encoding.Default.GetString(str, 0, ilen);
-                Console.WriteLine("---CPL SN:{0}, {1}, {2}", xxstr, ilen, str.Length);
+                if (ilen > 0) strcplsn = System.Text.Encoding.Default.GetString(str, 0, ilen);
+                Console.WriteLine("---CPL SN:{0}, {1}, {2}", strcplsn, ilen, str.Length);
 
             }
         }
@@ -333,18 +333,19 @@ namespace dll_demo
 
             Console.WriteLine("hello ts scan");
             //注册数据回调函数
-            byte[] aa = new byte[16];
+            byte[] pparm = new byte[16];
             // The delegate is stored in a static field so the garbage collector does not reclaim
             // it while native code holds the function pointer. A local-only delegate could be
             // collected and crash the next callback.
             fScanGetDataFun = new ts_scan_get_data_fun(my_scan_decode_data);
-            // ref aa[0] passes the address of the array's first element as the context pointer.
-            ts_scan_get_data_fun_register(ref aa[0], fScanGetDataFun);
+            // ref pparm[0] passes the address of the array's first element as the context
+            // pointer.
+            ts_scan_get_data_fun_register(ref pparm[0], fScanGetDataFun);
             //注册状态回调函数
-            byte[] vv = new byte[16];
+            byte[] pstate = new byte[16];
             // Kept in a static field for the same reason as fScanGetDataFun.
             fScanStateFun = new ts_scan_state_fun(my_scan_state);
-            ts_scan_state_fun_register(ref vv[0], fScanStateFun);
+            ts_scan_state_fun_register(ref pstate[0], fScanStateFun);
 
             // Called after both registrations. Case "b" can call it again later and case "c"
             // releases it.
