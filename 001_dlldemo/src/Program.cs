@@ -389,9 +389,6 @@ namespace dll_demo
 
         static void Main(string[] args)
         {
-            // Only the 2048-byte buffers, the 512-byte NFC buffer and the key arrays below are
-            // used by the menu.
-            byte[] sn = new byte[64];
             int i = -1;
             int iadd = 0;
             // wrlen sets both how many bytes option "c" prints and the fill length below. It must
@@ -415,10 +412,7 @@ namespace dll_demo
             // key A plus key B pair for ts_scan_nfc_change_mf1_key type 2.
             byte[] pBufKEY = { 0x11, 0x22,0x33, 0x44,0x55, 0x66, 0xff,0xff, 0xff, 0xff,0xff, 0xff };
 
-            // rdlen is reused as the fill count here and later receives the read length in option
-            // "d".
-            rdlen = wrlen;
-            for (int k = 0; k < rdlen; k++)
+            for (int k = 0; k < wrlen; k++)
             {
                 // Every byte is set to 5, matching the menu text for option "c": data 0x05 and a
                 // length of 2K.

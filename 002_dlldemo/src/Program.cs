@@ -208,8 +208,7 @@ namespace dll_demo
         {
             // This is the marshalled array length, which is always the SizeConst of 8000, not the
             // scan length.
-            int aa = pBuf.Length;
-            Console.WriteLine("len:{0}", aa);
+            Console.WriteLine("len:{0}", pBuf.Length);
             // Only the first uiBufLen bytes are valid, so they are copied out before decoding. A
             // uiBufLen above 8000 would index past pBuf and throw inside the callback.
             byte[] scanbytes = new byte[uiBufLen];
@@ -304,7 +303,6 @@ namespace dll_demo
         /// </summary>
         static void Main(string[] args)
         {
-            byte[] scan_data_param = new byte[64];
             byte[] testWS = new byte[2048];
             byte[] testRS = new byte[2048];
             int ilen = 0;
