@@ -567,9 +567,9 @@ namespace dll_demo
                         break;
                     case "5":
                         {
-                            // 65040 is 0xFE10, the address labelled in menu option "5". The {0:X}
-                            // format prints "FE10".
-                            iadd = 65040;
+                            // Address 0xFE10, as labelled in the menu. The {0:X} format prints
+                            // "FE10".
+                            iadd = 0xFE10;
                             Console.WriteLine("获取从机地址: {0:X} 的解码数据\r\n", iadd);
                             i = ts_scan_get_fixe_rn_add_decode_data(iadd);
                             if (0 > i)
@@ -704,7 +704,7 @@ namespace dll_demo
                             {
                                 // A second read supplies the byte count. The dump loop relies on
                                 // this count being at most 2048, the buffer size.
-                                rdlen = ts_scan_custom_data_read(ref myuartrdbuf[0],2048);
+                                rdlen = ts_scan_custom_data_read(ref myuartrdbuf[0], myuartrdbuf.Length);
                                 for (j=0; j<rdlen; j++)
                                 {
                                     Console.Write("{0} ", myuartrdbuf[j]);

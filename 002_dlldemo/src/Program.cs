@@ -491,7 +491,7 @@ namespace dll_demo
 
                         // The second call's return value is used as the byte count. Only that many
                         // bytes of testRS are printed.
-                        iret = ts_scan_custom_data_read(ref testRS[0], 2048);
+                        iret = ts_scan_custom_data_read(ref testRS[0], testRS.Length);
                         for (int j = 0; j < iret; j++)
                         {
                             Console.Write("{0} ", testRS[j]);
